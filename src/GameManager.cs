@@ -151,6 +151,7 @@ public class GameManager : MonoBehaviour {
 		buttonSoundObject.transform.parent=Camera.main.transform;
 		finalMission=false;
 		GlobalInfo.MainGameInfo.isInTrigger=false;
+		GlobalInfo.MainGameInfo.currentGrenadeCount=3;
 		mainUIPanel.SetActive(false);
 
 		
@@ -842,8 +843,8 @@ public class GameManager : MonoBehaviour {
 			default:
 				return ;
 		}
-		// reloading is only cleared elsewhere, such as on resume. Until then, firing, grenades,
-		// melee, sitting and switching are all blocked.
+		// The character clears reloading a second later, or resume does. Until then, firing,
+		// grenades, melee, sitting and switching are all blocked.
 		GlobalInfo.MainGameInfo.reloading=true;
 		mainCharacter.SendMessage("OnCharacterReload",SendMessageOptions.DontRequireReceiver);
 	}
@@ -959,7 +960,7 @@ public class GameManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Switching toggles between M4 and White_Eage with full magazines. Any other weapon becomes
-	/// M4. switchWeapon blocks repeats until it is cleared elsewhere.
+	/// M4. switchWeapon blocks repeats until the character has swapped the models.
 	/// </summary>
 	public void OnSwitchWeapon(){
 		if(GlobalInfo.MainGameInfo.pauseFlag || GlobalInfo.MainGameInfo.animActionFlag || GlobalInfo.MainGameInfo.shotPeriod || GlobalInfo.MainGameInfo.reloading

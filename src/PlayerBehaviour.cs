@@ -275,6 +275,24 @@ public class PlayerBehaviour : MonoBehaviour
 
             weapon[1].SetActive(true);
         }
+        // The swap is done, so the weapon can be switched again.
+        MainGameInfo.switchWeapon = false;
+    }
+
+    void OnCharacterSitPressed()
+    {
+        MainGameInfo.sitFlag = !MainGameInfo.sitFlag;
+    }
+
+    void OnCharacterReload()
+    {
+        StartCoroutine(ReloadDelay());
+    }
+    // Coroutine to end the reload after 1 second
+    IEnumerator ReloadDelay()
+    {
+        yield return new WaitForSeconds(1.0f);
+        MainGameInfo.reloading = false;
     }
     // Coroutine to change blood action after 1 second
     IEnumerator HitAction()
