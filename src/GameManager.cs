@@ -1006,6 +1006,7 @@ public class GameManager : MonoBehaviour {
 			finalMissionBriefingObject.SetActive(true);
 			yield return new WaitForSeconds(10f);
 			GlobalInfo.MainGameInfo.currentMission=4;
+			finalMission=true;
 			comingSoonPanel.SetActive(true);
 			comingSoonPanel.GetComponent<TweenAlpha>().PlayForward();
 			backgroundPanel.SetActive(true);

@@ -21,9 +21,15 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime = 1f / 60f;
-        public static float time;
+        public const int FramesPerSecond = 60;
+        public static float deltaTime = 1f / FramesPerSecond;
         public static int frameCount;
+
+        /// <summary>The frame on which a wait of so many seconds, begun in this one, is over.</summary>
+        internal static int FrameAfter(float seconds)
+        {
+            return frameCount + Math.Max(1, (int)Math.Ceiling(seconds * FramesPerSecond - 0.001));
+        }
     }
 
     public static class Screen
@@ -100,7 +106,7 @@ namespace UnityEngine
         internal static int pendingLevel = -1;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
-        internal static List<(Object, float)> destroyQueue = new List<(Object, float)>();
+        internal static List<(Object, int)> destroyQueue = new List<(Object, int)>();
         static bool loading;
 
         public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
@@ -162,8 +168,7 @@ namespace UnityEngine
         {
             if (!c.routine.MoveNext()) { coroutines.Remove(c); return; }
             c.endOfFrame = c.routine.Current is WaitForEndOfFrame;
-            c.resumeFrame = Time.frameCount + 1;
-            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds - 0.0001f : 0f;
+            c.resumeFrame = c.routine.Current is WaitForSeconds w ? Time.FrameAfter(w.seconds) : Time.frameCount + 1;
         }
 
         static void RunCoroutines(bool endOfFrame)
@@ -172,7 +177,7 @@ namespace UnityEngine
             {
                 if (!coroutines.Contains(c)) continue;
                 if (!Live(c.owner)) { coroutines.Remove(c); continue; }
-                if (c.endOfFrame == endOfFrame && (endOfFrame || (Time.frameCount >= c.resumeFrame && Time.time >= c.resumeAt)))
+                if (c.endOfFrame == endOfFrame && (endOfFrame || Time.frameCount >= c.resumeFrame))
                     Step(c);
             }
         }
@@ -180,7 +185,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            Time.time += Time.deltaTime;
             foreach (MonoBehaviour b in Active())
                 if (!b.started && Live(b))
                 {
@@ -195,7 +199,7 @@ namespace UnityEngine
             RunCoroutines(true);
             foreach (var (obj, at) in destroyQueue.ToArray())
             {
-                if (at > Time.time) continue;
+                if (at > Time.frameCount) continue;
                 destroyQueue.Remove((obj, at));
                 if (obj is GameObject g) DestroyTree(g);
                 else if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
@@ -219,7 +223,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Mathf.RoundToInt(seconds / Time.deltaTime); i++) Frame();
+            for (int i = 0; i < Math.Round(seconds * Time.FramesPerSecond); i++) Frame();
         }
     }
 }

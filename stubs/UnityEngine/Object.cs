@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f)
         {
-            SceneRunner.destroyQueue.Add((obj, Time.time + t));
+            SceneRunner.destroyQueue.Add((obj, t > 0f ? Time.FrameAfter(t) : Time.frameCount));
         }
 
         /// <summary>A copy of the object with copies of its components and children, placed in the
@@ -216,7 +216,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal float resumeAt;
         internal int resumeFrame;
         internal bool endOfFrame;
     }
