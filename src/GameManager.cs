@@ -665,7 +665,7 @@ public class GameManager : MonoBehaviour {
 		// A White_Eage shot is spent on release. whilteEagleActionFlag blocks further shots until
 		// WhiteEagleDelay clears it one second later.
 		if(GlobalInfo.MainGameInfo.currentWeaponType== GlobalInfo.WeaponType.White_Eage){
-			if(GlobalInfo.MainGameInfo.currentBulletCount <=0){
+			if(GlobalInfo.MainGameInfo.currentBulletCount <=0 || GlobalInfo.MainGameInfo.sitFlag){
 				return ;
 			}
 			if(whilteEagleActionFlag){
