@@ -132,10 +132,10 @@ public class EnemyTests
     {
         Play.Mission(1);
         GameObject enemy = Play.Find("Enemy");
-        enemy.SendMessage("OnGrenadeAttacked", SendMessageOptions.DontRequireReceiver);
-        enemy.SendMessage("OnGrenadeAttacked", SendMessageOptions.DontRequireReceiver);
+        enemy.SendMessage("OnGrenadeAttacked", null, SendMessageOptions.DontRequireReceiver);
+        enemy.SendMessage("OnGrenadeAttacked", null, SendMessageOptions.DontRequireReceiver);
         Play.Run("show");
-        enemy.SendMessage("OnGrenadeAttacked", SendMessageOptions.DontRequireReceiver);
+        enemy.SendMessage("OnGrenadeAttacked", null, SendMessageOptions.DontRequireReceiver);
         Assert.Equal(1, MainGameInfo.killedNumber);
     }
 

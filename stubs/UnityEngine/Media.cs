@@ -42,7 +42,7 @@ namespace UnityEngine
             get
             {
                 foreach (GameObject g in SceneRunner.Objects)
-                    if (g.activeInHierarchy && g.CompareTag("MainCamera") && g.GetComponent<Camera>() != null) return g.GetComponent<Camera>();
+                    if (g.activeInHierarchy && g.tag == "MainCamera" && g.GetComponent<Camera>() != null) return g.GetComponent<Camera>();
                 return null;
             }
         }

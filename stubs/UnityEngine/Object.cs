@@ -83,8 +83,6 @@ namespace UnityEngine
             return c;
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject g in SceneRunner.objects.ToArray())
@@ -92,16 +90,12 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        /// <summary>Calls the named method, public or not, on every behaviour of this object. A method
-        /// without parameters is called too when a value is given, as in Unity.</summary>
+        /// <summary>Calls the named method, public or not, on every behaviour of this object, if it
+        /// is active. A method without parameters is called too when a value is given, as in Unity.
+        /// No receiver is no error.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            bool received = false;
+            if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
             {
                 if (!(c is MonoBehaviour)) continue;
@@ -113,12 +107,8 @@ namespace UnityEngine
                     if (ps.Length == 1 && value != null && ps[0].ParameterType.IsInstanceOfType(value)) { found = m; break; }
                     if (ps.Length == 0 && found == null) found = m;
                 }
-                if (found == null) continue;
-                received = true;
-                found.Invoke(c, found.GetParameters().Length == 1 ? new[] { value } : null);
+                if (found != null) found.Invoke(c, found.GetParameters().Length == 1 ? new[] { value } : null);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Console.WriteLine("SendMessage " + methodName + " has no receiver on " + name);
         }
 
         internal GameObject CopyTree(Transform parent, Dictionary<Object, Object> map)
@@ -147,7 +137,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public bool CompareTag(string t) { return gameObject.tag == t; }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
