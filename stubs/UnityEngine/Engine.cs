@@ -121,7 +121,7 @@ namespace UnityEngine
 
         public static void Load(int level)
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects) g.isDestroyed = true;
             objects.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
@@ -150,7 +150,7 @@ namespace UnityEngine
             return list;
         }
 
-        static bool Live(MonoBehaviour b) { return !b.destroyed && b.gameObject.activeInHierarchy; }
+        static bool Live(MonoBehaviour b) { return !b.isDestroyed && b.gameObject.activeInHierarchy; }
 
         static object Call(MonoBehaviour b, string message, params object[] args)
         {
@@ -202,7 +202,7 @@ namespace UnityEngine
                 if (at > Time.frameCount) continue;
                 destroyQueue.Remove((obj, at));
                 if (obj is GameObject g) DestroyTree(g);
-                else if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
+                else if (obj is Component c) { c.isDestroyed = true; c.gameObject.components.Remove(c); }
             }
             if (pendingLevel >= 0)
             {
@@ -216,8 +216,8 @@ namespace UnityEngine
         {
             g.transform.parent = null;
             foreach (Transform child in g.transform) DestroyTree(child.gameObject);
-            g.destroyed = true;
-            foreach (Component c in g.components) c.destroyed = true;
+            g.isDestroyed = true;
+            foreach (Component c in g.components) c.isDestroyed = true;
             objects.Remove(g);
         }
 

@@ -13,7 +13,7 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        internal bool destroyed;
+        internal bool isDestroyed;
 
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -58,7 +58,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return activeSelf && !isDestroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
