@@ -7,8 +7,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
+    public enum SendMessageOptions { DontRequireReceiver }
+    public enum Space { World }
 
     public class Object
     {
@@ -184,7 +184,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position += relativeTo == Space.World ? translation : rotation * translation;
+            position += translation;
         }
 
         /// <summary>Turns the transform about its own axis by an angle in radians.</summary>

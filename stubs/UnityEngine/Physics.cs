@@ -102,7 +102,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1f;
         Vector3 velocity, force;
 
         public void AddForce(Vector3 f) { force += f; }
@@ -111,7 +110,7 @@ namespace UnityEngine
         /// swept against the other colliders, and a hit calls OnCollisionEnter with the contact.</summary>
         internal void Simulate()
         {
-            velocity += (force / mass + new Vector3(0f, -9.81f, 0f)) * Time.deltaTime;
+            velocity += (force + new Vector3(0f, -9.81f, 0f)) * Time.deltaTime;
             force = Vector3.zero;
             Vector3 move = velocity * Time.deltaTime;
             SphereCollider own = GetComponent<SphereCollider>();
