@@ -48,8 +48,8 @@ public static partial class Scenes
         GameObject select = Make("LevelSelect");
         LevelSelectBehaviour behaviour = select.AddComponent<LevelSelectBehaviour>();
         behaviour.butSound = select.AddComponent<AudioSource>();
-        behaviour.lock_Img = new GameObject[5];
-        for (int i = 0; i < 5; i++)
+        behaviour.lock_Img = new GameObject[6];
+        for (int i = 0; i < 6; i++)
         {
             behaviour.lock_Img[i] = Make("lock_Mission" + (i + 1), null, false);
         }

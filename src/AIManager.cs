@@ -50,8 +50,8 @@ public class AIManager : MonoBehaviour
         }
 
 
-        // This wave starts at 24 kills.
-        if ((GlobalInfo.MainGameInfo.killedNumber > 23) && (phase_6 != null))
+        // This wave starts at 25 kills.
+        if ((GlobalInfo.MainGameInfo.killedNumber > 24) && (phase_6 != null))
         {
             phase_6.gameObject.SetActive(true);
         }

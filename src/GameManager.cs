@@ -418,12 +418,12 @@ public class GameManager : MonoBehaviour {
 		
 		
 		// The hold-to-fire loop fires one round every shot_Range seconds (0.3 by default) while
-		// the trigger is held and no reload is running. White_Eage is not counted down here.
+		// the trigger is held and no reload is running. White_Eage fires on release instead.
 		if(GlobalInfo.MainGameInfo.shotPeriod&&!GlobalInfo.MainGameInfo.reloading){
 			shotDelay_Time+=Time.deltaTime;
 			if(shotDelay_Time >= shot_Range){
 				shotDelay_Time=0f;
-				
+				bool roundFired=false;
 				if(GlobalInfo.MainGameInfo.currentBulletCount > 0){
 					if(GlobalInfo.MainGameInfo.currentWeaponType== GlobalInfo.WeaponType.Ak47 ||
 						GlobalInfo.MainGameInfo.currentWeaponType== GlobalInfo.WeaponType.M4 ||
@@ -431,6 +431,7 @@ public class GameManager : MonoBehaviour {
 						GlobalInfo.MainGameInfo.currentWeaponType== GlobalInfo.WeaponType.Gattling
 						){
 						GlobalInfo.MainGameInfo.currentBulletCount--;
+						roundFired=true;
 						mainAudioSource.volume=1.0f;
 						if(GlobalInfo.MainGameInfo.currentWeaponType== GlobalInfo.WeaponType.M4){
 							mainAudioSource.PlayOneShot(human_m16_singleShot);
@@ -473,8 +474,8 @@ public class GameManager : MonoBehaviour {
 					
 				}
 				// Impact effects and damage use the hit from the most recent center-screen
-				// raycast. That ray is only refreshed while not sitting.
-				if(raycastFlag){
+				// raycast, only for a round fired. That ray is only refreshed while not sitting.
+				if(raycastFlag && roundFired){
 					if(hitInfo.collider.CompareTag("Sand")){
 						GameObject temp=(GameObject)Instantiate(concreteImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
 					}
@@ -505,7 +506,7 @@ public class GameManager : MonoBehaviour {
 				bulletAmmo_Label.text=GlobalInfo.MainGameInfo.currentBulletCount.ToString()+"/7";
 				break;
 			case GlobalInfo.WeaponType.Ak47:
-				bulletAmmo_Label.text=GlobalInfo.MainGameInfo.currentBulletCount.ToString()+"/30";
+				bulletAmmo_Label.text=GlobalInfo.MainGameInfo.currentBulletCount.ToString()+"/35";
 				break;
 			case GlobalInfo.WeaponType.Aoc:
 				bulletAmmo_Label.text=GlobalInfo.MainGameInfo.currentBulletCount.ToString()+"/30";
@@ -662,8 +663,8 @@ public class GameManager : MonoBehaviour {
 
 		GlobalInfo.MainGameInfo.shotPeriod=false;
 		
-		// A White_Eage shot is spent on release. whilteEagleActionFlag blocks further shots until
-		// WhiteEagleDelay clears it one second later.
+		// A White_Eage shot is spent on release and damages what is aimed at. whilteEagleActionFlag
+		// blocks further shots until WhiteEagleDelay clears it one second later.
 		if(GlobalInfo.MainGameInfo.currentWeaponType== GlobalInfo.WeaponType.White_Eage){
 			if(GlobalInfo.MainGameInfo.currentBulletCount <=0 || GlobalInfo.MainGameInfo.sitFlag){
 				return ;
@@ -672,6 +673,9 @@ public class GameManager : MonoBehaviour {
 				return;
 			}
 			GlobalInfo.MainGameInfo.currentBulletCount--;
+			if(raycastFlag && (hitInfo.collider.CompareTag("AIPlayer")|| hitInfo.collider.CompareTag("Box"))){
+				hitInfo.collider.gameObject.SendMessage("OnDamage", hitInfo.point, SendMessageOptions.DontRequireReceiver);
+			}
 			mainCharacter.SendMessage("OnCharacterShotPressed",SendMessageOptions.DontRequireReceiver);
 			eagleBulletTrail.SetActive(true);
 			whilteEagleActionFlag=true;

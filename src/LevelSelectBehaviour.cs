@@ -20,9 +20,9 @@ public class LevelSelectBehaviour : MonoBehaviour
 	    // mission 1 is open.
 	    currentMaxLevelNo = PlayerPrefs.GetInt("MaxLevels");
 
-        // Locks run from the next mission up to index 4. With MaxLevels 2, images 3 and 4 are
+        // Locks run from the next mission up to the last one. With MaxLevels 2, images 3 to 5 are
         // shown.
-        for (int i = currentMaxLevelNo+1; i < 5; i++)
+        for (int i = currentMaxLevelNo+1; i < lock_Img.Length; i++)
         {
             lock_Img[i].SetActive(true);
         }

@@ -90,9 +90,11 @@ public class EnemyTests
     {
         Play.Mission(1);
         Play.ClearLine();
-        Play.Run("press FireButton", "wait 2.5");
+        for (int i = 0; i < 5; i++) Play.Shoot();
+        Play.Run("click OnReloadButtonPressed", "wait 1");
+        for (int i = 0; i < 4; i++) Play.Shoot();
         Assert.Equal(0, MainGameInfo.killedNumber);
-        Play.Run("wait 0.8", "release FireButton");
+        Play.Shoot();
         Assert.Equal(1, MainGameInfo.killedNumber);
         Assert.Contains("label enemyLabel: 14", Play.Show());
     }

@@ -72,13 +72,13 @@ public class MenuTests
     {
         Play.Start();
         Play.Run("click OnPlayButtonPressed", "show");
-        Assert.Contains("objects: LevelSelect, lock_Mission2, lock_Mission3, lock_Mission4, lock_Mission5", Play.Show());
+        Assert.Contains("objects: LevelSelect, lock_Mission2, lock_Mission3, lock_Mission4, lock_Mission5, lock_Mission6\n", Play.Show().Replace("\r", ""));
         Play.Run("click OnMission_2", "show");
         Assert.Contains("scene 2", Play.Show());
 
         Play.Start(2);
         Play.Run("click OnPlayButtonPressed", "show");
-        Assert.Contains("objects: LevelSelect, lock_Mission4, lock_Mission5\n", Play.Show().Replace("\r", ""));
+        Assert.Contains("objects: LevelSelect, lock_Mission4, lock_Mission5, lock_Mission6\n", Play.Show().Replace("\r", ""));
         Play.Run("click OnMission_3");
         Assert.Equal(2, MainGameInfo.currentMission);
         Assert.Contains("Mission_3", Play.Output.ToString());

@@ -95,7 +95,9 @@ public class MissionTests
     public void WhiteEagleFiresOnReleaseOnceASecondAndRefusesAnEmptyMagazine()
     {
         Play.Mission(1);
-        Play.Run("press FireButton", "wait 0.4", "release FireButton");
+        Play.Run("press FireButton", "wait 0.4");
+        Assert.Equal(0, MainGameInfo.score);
+        Play.Run("release FireButton");
         Assert.Equal(6, MainGameInfo.currentBulletCount);
         Assert.Equal(50, MainGameInfo.score);
         Play.Run("press FireButton", "release FireButton");
@@ -119,6 +121,12 @@ public class MissionTests
         Assert.Equal(30, MainGameInfo.currentBulletCount);
         Assert.True(MainGameInfo.reloading);
         Assert.False(MainGameInfo.shotPeriod);
+        // 28 rounds reached the first enemy; the empty-magazine tick fired none.
+        Play.Run("release FireButton", "wait 1", "press FireButton", "wait 1.6");
+        Assert.Equal(25, MainGameInfo.currentBulletCount);
+        Assert.Equal(0, MainGameInfo.killedNumber);
+        Play.Run("wait 0.3");
+        Assert.Equal(1, MainGameInfo.killedNumber);
     }
 
     [Fact]
