@@ -477,13 +477,13 @@ public class GameManager : MonoBehaviour {
 				// raycast, only for a round fired. That ray is only refreshed while not sitting.
 				if(raycastFlag && roundFired){
 					if(hitInfo.collider.CompareTag("Sand")){
-						GameObject temp=(GameObject)Instantiate(concreteImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
+						Instantiate(concreteImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
 					}
 					if(hitInfo.collider.CompareTag("Metal")){
-						GameObject temp=(GameObject)Instantiate(metalImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
+						Instantiate(metalImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
 					}
 					if(hitInfo.collider.CompareTag("Wood")){
-						GameObject temp=(GameObject)Instantiate(woodImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
+						Instantiate(woodImpactParticle,GlobalInfo.MainGameInfo.targetPos+new Vector3(0,0.3f,0),Quaternion.identity);
 					}
 			
 					if(hitInfo.collider.CompareTag("AIPlayer")|| hitInfo.collider.CompareTag("Box")){

@@ -18,7 +18,7 @@ public class GrenadeBehaviour : MonoBehaviour {
 		GlobalInfo.MainGameInfo.fireLaunchedFlag = true;
 
 		// explosion effect
-		GameObject clone = (GameObject)Instantiate(explosion, col.contacts[0].point, Quaternion.identity);
+		Instantiate(explosion, col.contacts[0].point, Quaternion.identity);
 
 		// search
 		Collider[] hitEnemies = Physics.OverlapSphere(col.contacts[0].point, 10.0f);

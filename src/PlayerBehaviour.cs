@@ -75,11 +75,11 @@ public class PlayerBehaviour : MonoBehaviour
                 // Aoc ejects from its own position. Every other weapon uses catridge_Pos.
                 if (MainGameInfo.currentWeaponType != WeaponType.Aoc)
                 {
-                    GameObject f = (GameObject)Instantiate(mgCatridge, catridge_Pos.position, Quaternion.identity);
+                    Instantiate(mgCatridge, catridge_Pos.position, Quaternion.identity);
                 }
                 else
                 {
-                    GameObject f = (GameObject)Instantiate(mgCatridge, aoc_catridge_Pos.position, Quaternion.identity);
+                    Instantiate(mgCatridge, aoc_catridge_Pos.position, Quaternion.identity);
                 } 
                 catridgeTimeCounter = 0.0f;
             }
@@ -235,7 +235,7 @@ public class PlayerBehaviour : MonoBehaviour
     {
         if (MainGameInfo.currentWeaponType == WeaponType.White_Eage)
         {
-            GameObject f = (GameObject)Instantiate(mgCatridge, catridge_Pos.position, Quaternion.identity);
+            Instantiate(mgCatridge, catridge_Pos.position, Quaternion.identity);
         }
 
     }

@@ -22,7 +22,7 @@ public class TreasureBehaviour : MonoBehaviour
     /// </summary>
     public void OnDamage()
     {
-        GameObject particleEffect = (GameObject)GameObject.Instantiate(particle, transform.position, transform.rotation);
+        GameObject.Instantiate(particle, transform.position, transform.rotation);
 
         MainGameInfo.score += 50;
         Destroy(gameObject);
