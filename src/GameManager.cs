@@ -73,7 +73,6 @@ public class GameManager : MonoBehaviour {
 	int layerMask;
 	RaycastHit hitInfo;
 	bool raycastFlag;
-	Vector2 temp=new Vector2();
 
 	Collider[] findColliders;
 	bool briefingFinishFlag;
@@ -1180,7 +1179,6 @@ public class GameManager : MonoBehaviour {
 				GlobalInfo.MainGameInfo.currentMission-=1;
 				StartCoroutine(SceneMenu());
 			}else{
-				GlobalInfo.MainGameInfo.currentMission=GlobalInfo.MainGameInfo.currentMission;
 				StartCoroutine(SceneMenu());
 			}
 		}else{

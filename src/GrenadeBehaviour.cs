@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class GrenadeBehaviour : MonoBehaviour {
 
-	private AudioSource audioSource;
 	public GameObject explosion;
 
 	// Use this for initialization

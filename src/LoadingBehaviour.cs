@@ -73,7 +73,6 @@ public class LoadingBehaviour : MonoBehaviour
         MainGameInfo.m4_Health_Damage = 3f;
         MainGameInfo.white_Health_Damage = 10f;
         MainGameInfo.grenade_Health_Damage = 100f;
-        MainGameInfo.readyToShot = false;
         MainGameInfo.levelFail = false;
     }
 }

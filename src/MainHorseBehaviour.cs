@@ -4,7 +4,6 @@ public class MainHorseBehaviour : MonoBehaviour
 {
     public float horseSpeed=5;
     Animator animator;
-    Quaternion rotation;
 
     public Transform frontRay;
     public Transform backRay;
