@@ -325,9 +325,9 @@ public class GameManager : MonoBehaviour {
 		score.text=GlobalInfo.MainGameInfo.score.ToString();
 		// The enemies-left counter cannot go below 0 or above 100, even if kills exceed the
 		// level's count.
-		int temp1=level_Enemy_Count-GlobalInfo.MainGameInfo.killedNumber;
-		temp1=Mathf.Clamp(temp1,0,100);
-		enemyLabel.text= temp1.ToString();
+		int enemiesLeft=level_Enemy_Count-GlobalInfo.MainGameInfo.killedNumber;
+		enemiesLeft=Mathf.Clamp(enemiesLeft,0,100);
+		enemyLabel.text= enemiesLeft.ToString();
 		
 		if(mainAudioSource!= null){
 			mainAudioSource.volume=1f;
@@ -1141,15 +1141,15 @@ public class GameManager : MonoBehaviour {
 	public void OnMainMenuButtonPressed(){
 		buttonSoundObject.GetComponent<AudioSource>().Play();
 		miniMap.SetActive(true);
-		foreach(Transform temp in miniMap.transform){
-			temp.gameObject.SetActive(false);
+		foreach(Transform child in miniMap.transform){
+			child.gameObject.SetActive(false);
 		}
 		mainUIPanel.SetActive(false);
 		myTouchController.gameObject.SetActive(false);
 		// MaxLevels only grows. It is written only when the current mission index is higher than
 		// the stored value.
-		int temp1=PlayerPrefs.GetInt("MaxLevels");
-		if(GlobalInfo.MainGameInfo.currentMission>temp1){
+		int savedMaxLevel=PlayerPrefs.GetInt("MaxLevels");
+		if(GlobalInfo.MainGameInfo.currentMission>savedMaxLevel){
 			PlayerPrefs.SetInt("MaxLevels",GlobalInfo.MainGameInfo.currentMission);
 		}
 		StartCoroutine(SceneRestart());
@@ -1163,13 +1163,13 @@ public class GameManager : MonoBehaviour {
 	public void OnReplayButtonPressed(){
 		buttonSoundObject.GetComponent<AudioSource>().Play();
 		miniMap.SetActive(true);
-		foreach(Transform temp in miniMap.transform){
-			temp.gameObject.SetActive(false);
+		foreach(Transform child in miniMap.transform){
+			child.gameObject.SetActive(false);
 		}
 		mainUIPanel.SetActive(false);
 		myTouchController.gameObject.SetActive(false);
-		int temp1=PlayerPrefs.GetInt("MaxLevels");
-		if(GlobalInfo.MainGameInfo.currentMission>temp1){
+		int savedMaxLevel=PlayerPrefs.GetInt("MaxLevels");
+		if(GlobalInfo.MainGameInfo.currentMission>savedMaxLevel){
 			PlayerPrefs.SetInt("MaxLevels",GlobalInfo.MainGameInfo.currentMission);
 		}
 		if(missionSuccess){
@@ -1194,11 +1194,11 @@ public class GameManager : MonoBehaviour {
 	public void OnNextLevelPressed(){
 		buttonSoundObject.GetComponent<AudioSource>().Play();
 		miniMap.SetActive(true);
-		foreach(Transform temp in miniMap.transform){
-			temp.gameObject.SetActive(false);
+		foreach(Transform child in miniMap.transform){
+			child.gameObject.SetActive(false);
 		}
-		int temp1=PlayerPrefs.GetInt("MaxLevels");
-		if(GlobalInfo.MainGameInfo.currentMission>temp1){
+		int savedMaxLevel=PlayerPrefs.GetInt("MaxLevels");
+		if(GlobalInfo.MainGameInfo.currentMission>savedMaxLevel){
 			PlayerPrefs.SetInt("MaxLevels",GlobalInfo.MainGameInfo.currentMission);
 		}
 		mainUIPanel.SetActive(false);

@@ -30,7 +30,7 @@ public class PlayerBehaviour : MonoBehaviour
 
     public GameObject[] weapon;
 
-    private Vector3     temp = Vector3.zero;
+    private Vector3     levelAimedPos = Vector3.zero;
 
 	// Use this for initialization
 	void Awake () 
@@ -88,13 +88,13 @@ public class PlayerBehaviour : MonoBehaviour
         // Calc vertical angle of M4
         switch (MainGameInfo.currentWeaponType)
         {
-            // temp is aimedPos brought to muzzle height. The angle between the flat and real
-            // directions is the vertical aim. A target 10 ahead and 10 up gives 45.
+            // levelAimedPos is aimedPos brought to muzzle height. The angle between the flat and
+            // real directions is the vertical aim. A target 10 ahead and 10 up gives 45.
             case WeaponType.M4:
-                temp = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
-                MainGameInfo.m4_vertAngle = Vector3.Angle((temp - m4_shotPos.position).normalized,
+                levelAimedPos = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
+                MainGameInfo.m4_vertAngle = Vector3.Angle((levelAimedPos - m4_shotPos.position).normalized,
                                                           (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
-                originTpAngle = Vector3.Angle(Vector3.up, (temp - m4_shotPos.position).normalized);
+                originTpAngle = Vector3.Angle(Vector3.up, (levelAimedPos - m4_shotPos.position).normalized);
                 lastTpAngle = Vector3.Angle(Vector3.up, (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
                 // Vector3.Angle is unsigned. The angle to up exceeds 90 when aiming below level,
                 // so aiming down gives a negative value and aiming up a positive one.
@@ -108,10 +108,10 @@ public class PlayerBehaviour : MonoBehaviour
             case WeaponType.Grenade:
                 break;
             case WeaponType.Ak47:
-                temp = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
-                MainGameInfo.m4_vertAngle = Vector3.Angle((temp - m4_shotPos.position).normalized,
+                levelAimedPos = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
+                MainGameInfo.m4_vertAngle = Vector3.Angle((levelAimedPos - m4_shotPos.position).normalized,
                                                           (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
-                originTpAngle = Vector3.Angle(Vector3.up, (temp - m4_shotPos.position).normalized);
+                originTpAngle = Vector3.Angle(Vector3.up, (levelAimedPos - m4_shotPos.position).normalized);
                 lastTpAngle = Vector3.Angle(Vector3.up, (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
                 if (originTpAngle < lastTpAngle)
                 {
@@ -122,10 +122,10 @@ public class PlayerBehaviour : MonoBehaviour
             case WeaponType.RPG:
                 break;
             case WeaponType.Aoc:
-                temp = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
-                MainGameInfo.m4_vertAngle = Vector3.Angle((temp - m4_shotPos.position).normalized,
+                levelAimedPos = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
+                MainGameInfo.m4_vertAngle = Vector3.Angle((levelAimedPos - m4_shotPos.position).normalized,
                                                           (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
-                originTpAngle = Vector3.Angle(Vector3.up, (temp - m4_shotPos.position).normalized);
+                originTpAngle = Vector3.Angle(Vector3.up, (levelAimedPos - m4_shotPos.position).normalized);
                 lastTpAngle = Vector3.Angle(Vector3.up, (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
                 if (originTpAngle < lastTpAngle)
                 {
@@ -136,11 +136,11 @@ public class PlayerBehaviour : MonoBehaviour
                 break;
             // Like the other aimed weapons, this writes m4_vertAngle.
             case WeaponType.White_Eage:
-                temp = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
-                MainGameInfo.m4_vertAngle = Vector3.Angle((temp - m4_shotPos.position).normalized,
+                levelAimedPos = new Vector3(MainGameInfo.aimedPos.x, m4_shotPos.position.y, MainGameInfo.aimedPos.z);
+                MainGameInfo.m4_vertAngle = Vector3.Angle((levelAimedPos - m4_shotPos.position).normalized,
                                                           (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
 
-                originTpAngle = Vector3.Angle(Vector3.up, (temp - m4_shotPos.position).normalized);
+                originTpAngle = Vector3.Angle(Vector3.up, (levelAimedPos - m4_shotPos.position).normalized);
                 lastTpAngle = Vector3.Angle(Vector3.up, (MainGameInfo.aimedPos - m4_shotPos.position).normalized);
                 if (originTpAngle < lastTpAngle)
                 {
